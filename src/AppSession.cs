@@ -1,0 +1,75 @@
+/*
+ * Holds the changeable state of one collection run: search settings, page and scroll position,
+ * collected leads, logs, seen IDs and insert, update and skip counts. The constructor sets every
+ * list to empty and fills in defaults, so callers can read the lists at once. SetData swaps in new
+ * result and log lists and stamps the time.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace Obsalin;
+
+public class AppSession
+{
+    public string Code { get; set; }
+    public string Name { get; set; }
+    public string LastProcess { get; set; }
+    public string SearchKeyword { get; set; }
+    public string Category { get; set; }
+    public int TargetLimit { get; set; }
+    public bool IsDebug { get; set; }
+    public bool IsLoadImage { get; set; }
+    public int Page { get; set; }
+    public int ScrollKe { get; set; }
+    public bool IsProcessing { get; set; }
+    public bool IsStopScroll { get; set; }
+    public AppSettings Cfg { get; set; }
+    public List<LeadTarget> Targets { get; set; }
+    public List<Lead> Results { get; set; }
+    public List<Log> Logs { get; set; }
+    public List<string> ListIds { get; set; }
+    public List<string> ListIdsStr { get; set; }
+    public int JmlInsert { get; set; }
+    public int JmlUpdate { get; set; }
+    public int JmlIgnored { get; set; }
+    public DateTime LastUpdate { get; set; }
+    public AppSession(string code, string name, AppSettings cfg)
+    {
+        Code = code;
+        Name = name;
+        LastProcess = "";
+        SearchKeyword = "";
+        Category = "";
+        // Ten targets is the default until a caller sets another limit.
+        TargetLimit = 10;
+        IsDebug = false;
+        IsLoadImage = false;
+        // Page and scroll counters both start at one, not zero.
+        Page = 1;
+        ScrollKe = 1;
+        IsProcessing = false;
+        IsStopScroll = false;
+        Cfg = cfg;
+        Targets = [];
+        Results = [];
+        Logs = [];
+        ListIds = [];
+        ListIdsStr = [];
+        JmlInsert = 0;
+        JmlUpdate = 0;
+        JmlIgnored = 0;
+        // Uses UTC, as SetData does.
+        LastUpdate = DateTime.UtcNow;
+    }
+
+    /// <summary>
+    /// Replaces both lists rather than appending, so the session then shares the caller's list
+    /// objects, and refreshes LastUpdate.
+    /// </summary>
+    public void SetData(List<Lead> results, List<Log> logs)
+    {
+        Results = results;
+        Logs = logs;
+        LastUpdate = DateTime.UtcNow;
+    }
+}
