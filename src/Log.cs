@@ -1,0 +1,12 @@
+/*
+ * One line of a run's log: when it happened and what.
+ */
+using System;
+
+namespace Obsalin;
+
+public class Log
+{
+    public DateTime Time { get; set; }
+    public string Message { get; set; }
+}
