@@ -30,7 +30,7 @@ namespace Obsalin
 
 		public string Name()
         {
-             return Account.Code + "​" + Account.Id; ;
+             return Account.Code + "​" + Account.Id;
         }
 
         public FrmTemplate PluginForm()
@@ -40,15 +40,7 @@ namespace Obsalin
 
         public async Task Start()
         {
-            try
-            {
 				this.FrmPlugin.Start();
-				
-            }
-            catch (Exception ex)
-            {
-                throw;
-            }
         }
 		
 		public void Stop()
