@@ -6,8 +6,4 @@ namespace Obsalin;
 public class OlxUser
 {
     public OlxUserData data { get; set; }
-
-    public OlxUser()
-    {
-    }
 }
